@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class CarAudio : MonoBehaviour {
+	private AudioSource aSource;
+	public AudioClip engineLoop;
+	public AudioClip hit;
+	public AudioClip jumpStart;
+	public AudioClip jumpEnd;
+	private bool enabled;
+	
+	private void Start () {
+		aSource = audio;
+		enabled = SoundPlayer.Enabled;
+	}
+	
+	private void Update () {
+		// Restarts the engine clip whenever the source falls silent, giving a loop.
+		if (!aSource.isPlaying && engineLoop != null) {
+			aSource.PlayOneShot (engineLoop);
+		}
+	}
+	private void OnCollisionEnter (Collision col) {
+		// Touching ground plays the landing clip; leaving it plays take-off.
+		if (col.transform.CompareTag ("ground")) {
+			if (jumpEnd != null) {
+				aSource.PlayOneShot (jumpEnd);
+			}
+		} else if (hit != null) {
+			aSource.PlayOneShot (hit);
+		}
+	}
+	private void OnCollisionExit (Collision col) {
+		if (col.transform.CompareTag ("ground") && jumpStart != null) {
+			aSource.PlayOneShot (jumpStart);
+		}
+	}
+}
