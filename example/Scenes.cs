@@ -66,8 +66,9 @@ public static class Scenes {
 			bot.gc = gc;
 			gc.botCars[i] = bot.transform;
 		}
-		Zone("Finish", "Untagged", new Vector3(58, 1, -69), new Vector3(40, 4, 4)).AddComponent<Finish>().gc = gc;
-		Zone("Stop", "Stop", new Vector3(19, 1, -85), new Vector3(40, 4, 20));
+		// The finish line lies where both lap counters have passed 1, so it adds no lap to theirs.
+		Zone("Finish", "Untagged", Track[2] + Vector3.up, new Vector3(40, 4, 4)).AddComponent<Finish>().gc = gc;
+		Zone("Stop", "Stop", Track[3] + Vector3.up, new Vector3(40, 4, 20));
 		GameObject ground = new GameObject("Ground");
 		ground.tag = "ground";
 		ground.transform.position = new Vector3(0, -1, 0);

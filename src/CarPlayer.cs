@@ -47,6 +47,7 @@ public class CarPlayer : CarEngine {
 		// is reported.
 		if (Vector3.Distance(tform.position, checkPoints[ccp].position) < 30) { 
 			ccp = ++ccp >= checkPoints.Length ? 0 : ccp;
+			if (arrow != null) arrow.target = checkPoints[ccp];
 			if (ccp == 0) gc.NextPlayerLap();
 		}
 		

@@ -25,6 +25,17 @@ public class GameController : MonoBehaviour {
     {
         NavPoints = GetPositions(navPoints);
         CheckPoints = GetPositions(checkPoints);
+        // The car chosen in the garage takes the placed car's place and joins; with none chosen
+        // the placed car stays.
+        if (Garage.SelectedCar != null)
+        {
+            CarPlayer placed = playerCar.GetComponent<CarPlayer>();
+            GameObject chosen = (GameObject)Instantiate(Garage.SelectedCar, playerCar.position, playerCar.rotation);
+            chosen.GetComponent<CarPlayer>().gc = placed.gc;
+            chosen.GetComponent<CarPlayer>().arrow = placed.arrow;
+            Destroy(playerCar.gameObject);
+            playerCar = chosen.transform;
+        }
     }
 
     void Start()
