@@ -55,9 +55,10 @@ public class CarPlayer : CarEngine {
 	}
 	
 	void OnGUI() {
-		// boost is cleared on every GUI pass. If both pedals are held, gas wins because it is
-		// checked last.
-		boost = 0;
+		// On device boost is cleared on every GUI pass; in the editor Update has just set it from the
+		// keyboard, which the next physics step must see. If both pedals are held, gas wins because
+		// it is checked last.
+		if (!Application.isEditor) boost = 0;
 		if(GUI.RepeatButton(tormozRect,tormoz,style))
 			boost = -1;
 		if(GUI.RepeatButton(gazRect,gaz,style))
