@@ -351,8 +351,8 @@ public class CarEngine : MonoBehaviour {
 		//of the car and if the car is handbraking. 
 		if(initialDragMultiplierX > dragMultiplier.x){
 			
-			//Handbrake dragging
-			v2.x = v2.x / (relativeVelocity.magnitude / (topSpeed / (1+2*handbrakeXDragFactor)));
+			//Handbrake dragging; at rest there is no sideways speed to drag, and no speed to divide by.
+			if(relativeVelocity.magnitude > 0) v2.x = v2.x / (relativeVelocity.magnitude / (topSpeed / (1+2*handbrakeXDragFactor)));
 			
 			//Braking force goes here
 			v2.z = v2.z * (1 + Mathf.Abs(Vector3.Dot(rbody.velocity.normalized,tform.forward)));
@@ -521,9 +521,10 @@ public class CarEngine : MonoBehaviour {
 			//The car will rotate with drag when it is in a drift.
 			if(handbrake){
 				handbrakeDirection = Mathf.Clamp(rbody.angularVelocity.y*5,-1,1) * Mathf.Sign(relativeVelocity.z);
-				// This needs at least two front wheels. The pivot is their midpoint, and speed ×
-				// (1 - speed/topSpeed) makes the drift turn strongest at half of top speed.
-				tform.RotateAround(tform.TransformPoint((frontWheels[0].localPosition + frontWheels[1].localPosition) * 0.5f), 
+				// This needs at least two front wheels. The pivot is their world midpoint (they hang under
+				// their tire graphics since setup), and speed × (1 - speed/topSpeed) makes the drift turn
+				// strongest at half of top speed.
+				tform.RotateAround((frontWheels[0].position + frontWheels[1].position) * 0.5f, 
 					tform.up,
 					rbody.velocity.magnitude*Mathf.Clamp01(1-rbody.velocity.magnitude/topSpeed)*handbrakeDirection*Time.deltaTime*5f);
 			}

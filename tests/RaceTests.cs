@@ -59,6 +59,19 @@ public class RaceTests : GameTest {
 	}
 
 	[Fact]
+	public void HandbrakeHoldsAtRestAndDriftsAroundTheFrontAxle() {
+		Set(Player, "handbrake", true);
+		Player.rigidbody.velocity = Vector3.zero;
+		Run(1);
+		Assert.False(float.IsNaN(Player.rigidbody.velocity.x));
+		Vector3 start = Player.transform.position, right = Player.transform.right;
+		Player.rigidbody.velocity = Player.transform.forward * 20;
+		Player.rigidbody.angularVelocity = new Vector3(0, 1, 0);
+		Run(1);
+		Assert.True(Vector3.Dot(Player.transform.position - start, right) < -0.02f);
+	}
+
+	[Fact]
 	public void GearFollowsSpeedAndReverseNeedsBrakingBackwards() {
 		Player.rigidbody.velocity = new Vector3(0, 0, 20);
 		Run(1);
