@@ -56,6 +56,8 @@ public class CarAI : CarEngine {
 		// Squared speed under 2 means below about 1.41 units per second.
 		if (rbody.velocity.sqrMagnitude < 2) {
 			stayTimer += Time.deltaTime;
+		} else {
+			stayTimer = 0;
 		}
 		if (stayTimer > stayTime) {
 			ReturnToNP ();

@@ -170,6 +170,9 @@ public class RaceTests : GameTest {
 		bot.rigidbody.velocity = new Vector3(0, 0, 20);
 		Run(1);
 		Assert.True(Vector3.Distance(bot.transform.position, nav[1].position) > 25);
+		// Moving again clears the slow time, so brief slow moments do not add up.
+		Assert.Equal(0f, Get<float>(bot, "stayTimer"));
+		Set(bot, "stayTimer", 2.99f);
 		bot.rigidbody.velocity = Vector3.zero;
 		Run(1);
 		Assert.True(bot.transform.position == nav[1].position);
