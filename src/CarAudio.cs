@@ -15,22 +15,22 @@ public class CarAudio : MonoBehaviour {
 	
 	private void Update () {
 		// Restarts the engine clip whenever the source falls silent, giving a loop.
-		if (!aSource.isPlaying && engineLoop != null) {
+		if (enabled && !aSource.isPlaying && engineLoop != null) {
 			aSource.PlayOneShot (engineLoop);
 		}
 	}
 	private void OnCollisionEnter (Collision col) {
 		// Touching ground plays the landing clip; leaving it plays take-off.
 		if (col.transform.CompareTag ("ground")) {
-			if (jumpEnd != null) {
+			if (enabled && jumpEnd != null) {
 				aSource.PlayOneShot (jumpEnd);
 			}
-		} else if (hit != null) {
+		} else if (enabled && hit != null) {
 			aSource.PlayOneShot (hit);
 		}
 	}
 	private void OnCollisionExit (Collision col) {
-		if (col.transform.CompareTag ("ground") && jumpStart != null) {
+		if (enabled && col.transform.CompareTag ("ground") && jumpStart != null) {
 			aSource.PlayOneShot (jumpStart);
 		}
 	}

@@ -254,5 +254,12 @@ public class RaceTests : GameTest {
 		Assert.Same(clips.jumpStart, sound.lastPlayed);
 		Run(50);
 		Assert.Same(clips.jumpEnd, sound.lastPlayed);
+		// With sounds turned off the car plays nothing.
+		SoundPlayer.Enabled = false;
+		Load(1);
+		Run(15);
+		Place(Bot, Player.transform.position);
+		Run(1);
+		Assert.Null(Player.audio.lastPlayed);
 	}
 }
