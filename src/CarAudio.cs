@@ -6,31 +6,31 @@ public class CarAudio : MonoBehaviour {
 	public AudioClip hit;
 	public AudioClip jumpStart;
 	public AudioClip jumpEnd;
-	private bool enabled;
+	private bool soundEnabled;
 	
 	private void Start () {
 		aSource = audio;
-		enabled = SoundPlayer.Enabled;
+		soundEnabled = SoundPlayer.Enabled;
 	}
 	
 	private void Update () {
 		// Restarts the engine clip whenever the source falls silent, giving a loop.
-		if (enabled && !aSource.isPlaying && engineLoop != null) {
+		if (soundEnabled && !aSource.isPlaying && engineLoop != null) {
 			aSource.PlayOneShot (engineLoop);
 		}
 	}
 	private void OnCollisionEnter (Collision col) {
 		// Touching ground plays the landing clip; leaving it plays take-off.
 		if (col.transform.CompareTag ("ground")) {
-			if (enabled && jumpEnd != null) {
+			if (soundEnabled && jumpEnd != null) {
 				aSource.PlayOneShot (jumpEnd);
 			}
-		} else if (enabled && hit != null) {
+		} else if (soundEnabled && hit != null) {
 			aSource.PlayOneShot (hit);
 		}
 	}
 	private void OnCollisionExit (Collision col) {
-		if (enabled && col.transform.CompareTag ("ground") && jumpStart != null) {
+		if (soundEnabled && col.transform.CompareTag ("ground") && jumpStart != null) {
 			aSource.PlayOneShot (jumpStart);
 		}
 	}
