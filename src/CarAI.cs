@@ -43,8 +43,6 @@ public class CarAI : CarEngine {
 			}
 		}
 		CarIsStaying ();
-		// get the velocity of the Car
-		Vector3 localVelocity = tform.InverseTransformDirection (rbody.velocity);
 
 		// run the rest of the Update function
 		base.Update ();
