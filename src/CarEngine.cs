@@ -380,28 +380,29 @@ public class CarEngine : MonoBehaviour {
 	
 	//Updates how much the car is slipping relative to the speed and direction of the car
 	private void UpdateFriction(Vector3 relativeVelocity){
-		float s = Mathf.Abs(relativeVelocity.x);
-		float f = 0;
-		// Mathf.Sign(0) is 1, so with no pedal pressed f applies only while rolling backwards.
+		float sidewaysSpeed = Mathf.Abs(relativeVelocity.x);
+		float forwardSlip = 0;
+		// Mathf.Sign(0) is 1, so with no pedal pressed forwardSlip applies only while rolling
+		// backwards.
 		if(!HaveTheSameSign(relativeVelocity.z,boost)){
-			f=  relativeVelocity.z*relativeVelocity.z;
+			forwardSlip=  relativeVelocity.z*relativeVelocity.z;
 		}
-		// friction is an int, so friction/6 truncates. With friction 1000 and s 10, extremum is
-		// 900 and asymptote 800, and neither drops below 166.
-		wfc.extremumValue = Mathf.Clamp(friction - (s+f)*10, friction/6,friction);
-		wfc.asymptoteValue = Mathf.Clamp(friction - (s+f)*20, friction/6,friction);
+		// friction is an int, so friction/6 truncates. With friction 1000 and sidewaysSpeed 10,
+		// extremum is 900 and asymptote 800, and neither drops below 166.
+		wfc.extremumValue = Mathf.Clamp(friction - (sidewaysSpeed+forwardSlip)*10, friction/6,friction);
+		wfc.asymptoteValue = Mathf.Clamp(friction - (sidewaysSpeed+forwardSlip)*20, friction/6,friction);
 	
-		float b = 0;
+		float brakeTorque = 0;
 		// With no pedal pressed, the hold brake is 500 at rest and falls to 0 at 10 units of
 		// forward speed.
 		if(boost == 0 && Mathf.Abs(relativeVelocity.z)<10){
-			b = 500f - 50*Mathf.Abs(relativeVelocity.z);
+			brakeTorque = 500f - 50*Mathf.Abs(relativeVelocity.z);
 		}
 		
 		foreach(Wheel w in wheels){
 			w.Collider.sidewaysFriction = wfc;
 			w.Collider.forwardFriction = wfc;
-			w.Collider.brakeTorque = b;
+			w.Collider.brakeTorque = brakeTorque;
 		}
 	}
 	
