@@ -52,7 +52,7 @@ public class CarEngine : MonoBehaviour {
 	private float outResetTimer = 0f;
     private bool canSteer, canDrive = false;	
 	private bool gameIsFinish;
-	private Vector3 rbodyVelocity;
+	private Vector3 previousRelativeVelocity;
 	private int wheelCount;
 	private float handbrakeDirection;
 	private float handbrakeXDragFactor = 0.5f;
@@ -74,7 +74,7 @@ public class CarEngine : MonoBehaviour {
 		initialDragMultiplierX = dragMultiplier.x;
 		// Seeds the previous-step velocity that the crash check in CalculateEnginePower compares
 		// against.
-		rbodyVelocity = rbody.velocity;
+		previousRelativeVelocity = rbody.velocity;
 	}
 	
     //Sets up the Wheel Colliders and generates the graphical wheels.
@@ -442,12 +442,12 @@ public class CarEngine : MonoBehaviour {
 		}
 		
 		//Applies power loss from crashing behind/font. This is very crude and cheap.
-		if(Mathf.Abs(rbodyVelocity.z)>1f&&Mathf.Abs(rbodyVelocity.z*0.5f)>Mathf.Abs(relativeVelocity.z)){
+		if(Mathf.Abs(previousRelativeVelocity.z)>1f&&Mathf.Abs(previousRelativeVelocity.z*0.5f)>Mathf.Abs(relativeVelocity.z)){
 			currentEnginePower = 0;
 		}
 		
 		// Stored for next step's crash comparison.
-		rbodyVelocity = relativeVelocity;
+		previousRelativeVelocity = relativeVelocity;
 		
 	}
 	
