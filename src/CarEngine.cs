@@ -507,7 +507,7 @@ public class CarEngine : MonoBehaviour {
 			if(steer != 0) {	
 				/* Calculate an estimte for a circular path and work backwards... 
 				* This is corner radius minus half the collider size minus a small error value*/
-				float turningRadius = 3f/Mathf.Sin((90-steer*30)*Mathf.Deg2Rad); 
+				float turningRadius = 3f/Mathf.Sin((90-steer*maximumTurn)*Mathf.Deg2Rad); 
 				
 				//Angular velocity in turn
 				float finalAngVel = Mathf.Clamp((relativeVelocity.z)/turningRadius,-1 - mobility/5,1 + mobility/5);
